@@ -1,6 +1,8 @@
 using System;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using Silverlight.Samples.Controls;
 using Xunit;
 
 // One class, so that the tests, which change the current folder, run in turn.
@@ -19,5 +21,45 @@ public class PageTests
         var text = Find<TextBlock>("textBlock");
         text.RaiseMouseEnter();
         Assert.Equal("Hoy es " + DateTime.Now.DayOfWeek, text.Text);
+    }
+
+    [Fact]
+    public void OpeningShowsTheTrack()
+    {
+        Open("002_ReproductorAudio");
+        Assert.Equal("PerfectBlueBuildings.mp3", Find<TextBlock>("trackNameTextBlock").Text);
+        Assert.Equal("00:03", Find<TextBlock>("tackTimeTotalTextBlock").Text);
+        Assert.Equal(new ValueRange(0, 3168), Find<ProgressSlider>("audioPositionSlider").Range);
+    }
+
+    [Fact]
+    public void PlayingTicksUntilTheEnd()
+    {
+        Open("002_ReproductorAudio");
+        var slider = Find<ProgressSlider>("audioPositionSlider");
+        Thread.Sleep(1500);
+        Assert.InRange(slider.Value, 1000, 1600);
+        Assert.Equal("00:01", Find<TextBlock>("tackTimeNowTextBlock").Text);
+        Thread.Sleep(2500);
+        var end = slider.Value;
+        Find<MediaElement>("mediaElement").Position = TimeSpan.Zero;
+        Thread.Sleep(500);
+        Assert.Equal(end, slider.Value);
+    }
+
+    [Fact]
+    public void MovingTheSliderSeeks()
+    {
+        Open("002_ReproductorAudio");
+        var media = Find<MediaElement>("mediaElement");
+        var slider = Find<ProgressSlider>("audioPositionSlider");
+        lock (PluginHost.Gate)
+        {
+            slider.Value = 2000;
+            Assert.InRange(media.Position.TotalMilliseconds, 2000, 2100);
+            // Past the end goes to the end.
+            slider.Value = 1e9;
+            Assert.Equal(3168, media.Position.TotalMilliseconds);
+        }
     }
 }
