@@ -28,8 +28,8 @@ public class PageTests
     {
         Open("002_ReproductorAudio");
         Assert.Equal("PerfectBlueBuildings.mp3", Find<TextBlock>("trackNameTextBlock").Text);
-        Assert.Equal("00:03", Find<TextBlock>("tackTimeTotalTextBlock").Text);
-        Assert.Equal(new ValueRange(0, 3168), Find<ProgressSlider>("audioPositionSlider").Range);
+        Assert.Equal("00:06", Find<TextBlock>("tackTimeTotalTextBlock").Text);
+        Assert.Equal(new ValueRange(0, 6192), Find<ProgressSlider>("audioPositionSlider").Range);
     }
 
     [Fact]
@@ -40,7 +40,7 @@ public class PageTests
         Thread.Sleep(1500);
         Assert.InRange(slider.Value, 1000, 1600);
         Assert.Equal("00:01", Find<TextBlock>("tackTimeNowTextBlock").Text);
-        Thread.Sleep(2500);
+        Thread.Sleep(5500);
         var end = slider.Value;
         Find<MediaElement>("mediaElement").Position = TimeSpan.Zero;
         Thread.Sleep(500);
@@ -59,7 +59,7 @@ public class PageTests
             Assert.InRange(media.Position.TotalMilliseconds, 2000, 2100);
             // Past the end goes to the end.
             slider.Value = 1e9;
-            Assert.Equal(3168, media.Position.TotalMilliseconds);
+            Assert.Equal(6192, media.Position.TotalMilliseconds);
         }
     }
 }
