@@ -1,4 +1,4 @@
-// The start: opens the page at args[0], then takes the moves that the README names.
+// The start: opens the page at args[0] and takes the moves that the README names.
 using System;
 using System.Linq;
 using System.Windows;
@@ -11,9 +11,10 @@ for (string line; (line = Console.ReadLine()) != null;)
     var move = line.Split(' ');
     lock (PluginHost.Gate)
     {
-        if (page.FindName(move[0]) is ProgressSlider slider && move.Length == 2)
+        var element = page.FindName(move[0]);
+        if (element is ProgressSlider slider && move.Length == 2)
             slider.Value = double.Parse(move[1]);
-        (page.FindName(move[0]) as TextBlock)?.RaiseMouseEnter();
+        (element as TextBlock)?.RaiseMouseEnter();
         Console.WriteLine(string.Join(" | ", page.All.OfType<TextBlock>().Select(t => t.Text)));
     }
 }

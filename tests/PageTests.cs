@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using Silverlight.Samples.Controls;
 using Xunit;
 
-// One class, so that the tests, which change the current folder, run in turn.
+// One class: the tests change the current folder, so they run in turn.
 public class PageTests
 {
     Canvas page;
