@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
 using System.Xml.Linq;
 using NLayer;
 
@@ -42,7 +41,7 @@ namespace System.Windows
         internal void After(TimeSpan wait, Action action)
         {
             int current = ++run;
-            Task.Delay(wait).ContinueWith(task => { lock (PluginHost.Gate) if (current == run) action(); });
+            Threading.Tasks.Task.Delay(wait).ContinueWith(task => { lock (PluginHost.Gate) if (current == run) action(); });
         }
     }
 
@@ -99,7 +98,7 @@ namespace System.Windows.Controls
     public class MediaElement : DependencyObject
     {
         TimeSpan length, start;
-        DateTime since;
+        Diagnostics.Stopwatch clock = new();
 
         public event EventHandler MediaOpened, CurrentStateChanged;
 
@@ -122,11 +121,11 @@ namespace System.Windows.Controls
 
         public TimeSpan Position
         {
-            get => Within(CurrentState == "Playing" ? start + (DateTime.Now - since) : start);
+            get => Within(CurrentState == "Playing" ? start + clock.Elapsed : start);
             set
             {
                 start = Within(value);
-                since = DateTime.Now;
+                clock.Restart();
                 if (CurrentState == "Playing")
                     After(length - start, () => Enter("Paused", length));
             }

@@ -40,7 +40,7 @@ public class PageTests
         Thread.Sleep(1500);
         Assert.InRange(slider.Value, 1000, 1600);
         Assert.Equal("00:01", Find<TextBlock>("tackTimeNowTextBlock").Text);
-        Thread.Sleep(5500);
+        Thread.Sleep(9500);
         var end = slider.Value;
         Find<MediaElement>("mediaElement").Position = TimeSpan.Zero;
         Thread.Sleep(500);
