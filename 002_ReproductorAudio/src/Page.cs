@@ -19,6 +19,7 @@ namespace ReproductorAudio
         TextBlock tackTimeTotalTextBlock;
         String mp3File = "PerfectBlueBuildings.mp3";
         TimeSpan duration;
+        bool ticking;
 
         void InitializeComponent()
         {
@@ -51,6 +52,7 @@ namespace ReproductorAudio
         {            
             try
             {
+                ticking = true;
                 this.audioPositionSlider.Value = mediaElement.Position.TotalMilliseconds;
 
                 // Truncating to whole milliseconds drops fractions; e.g. 125400.7 ms shows as
@@ -62,6 +64,7 @@ namespace ReproductorAudio
             }
             finally
             {
+                ticking = false;
                 // Restarted in finally so a failed update never stops the ticking; it is stopped
                 // only when the state leaves Playing.
                 this.positionUpdate.Begin();
@@ -77,13 +80,11 @@ namespace ReproductorAudio
                
         }
 
-        /// <summary>
-        /// Setting the slider value in the tick handler also raises this event, so every tick
-        /// writes the position back to the media element.
-        /// </summary>
+        // A tick also sets the slider; only the user's moves seek.
         void audioPositionSlider_ValueChanged(object sender, EventArgs e)
         {
-            this.mediaElement.Position = TimeSpan.FromMilliseconds(this.audioPositionSlider.Value);            
+            if (!ticking)
+                this.mediaElement.Position = TimeSpan.FromMilliseconds(this.audioPositionSlider.Value);            
         }
 
         void mediaElement_MediaOpened(object sender, EventArgs e)
