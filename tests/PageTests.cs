@@ -10,14 +10,14 @@ public class PageTests
 {
     Canvas page;
 
-    void Open(string part) => page = PluginHost.Open(AppContext.BaseDirectory + "../../../../" + part + "/src/Page.xaml");
+    void Open(string part) => page = PluginHost.Open(AppContext.BaseDirectory + "../../../../" + part + "/Page.xaml");
 
     T Find<T>(string name) => (T)page.FindName(name);
 
     [Fact]
     public void MouseEnterShowsTheDay()
     {
-        Open("001_SilverlightProject1");
+        Open("SilverlightProject1");
         var text = Find<TextBlock>("textBlock");
         text.RaiseMouseEnter();
         Assert.Equal("Hoy es " + DateTime.Now.DayOfWeek, text.Text);
@@ -26,7 +26,7 @@ public class PageTests
     [Fact]
     public void OpeningShowsTheTrack()
     {
-        Open("002_ReproductorAudio");
+        Open("ReproductorAudio");
         Assert.Equal("PerfectBlueBuildings.mp3", Find<TextBlock>("trackNameTextBlock").Text);
         Assert.Equal("00:06", Find<TextBlock>("tackTimeTotalTextBlock").Text);
         Assert.Equal(new ValueRange(0, 6192), Find<ProgressSlider>("audioPositionSlider").Range);
@@ -35,7 +35,7 @@ public class PageTests
     [Fact]
     public void PlayingTicksUntilTheEnd()
     {
-        Open("002_ReproductorAudio");
+        Open("ReproductorAudio");
         var slider = Find<ProgressSlider>("audioPositionSlider");
         Thread.Sleep(1500);
         Assert.InRange(slider.Value, 1000, 1600);
@@ -50,7 +50,7 @@ public class PageTests
     [Fact]
     public void MovingTheSliderSeeks()
     {
-        Open("002_ReproductorAudio");
+        Open("ReproductorAudio");
         var media = Find<MediaElement>("mediaElement");
         var slider = Find<ProgressSlider>("audioPositionSlider");
         lock (PluginHost.Gate)
