@@ -1,4 +1,4 @@
-// The start: opens the page at args[0] and takes the moves that the README names.
+// Opens the page at args[0] and takes the moves that the README names.
 using System;
 using System.Linq;
 using System.Windows;
